@@ -17,11 +17,11 @@ public static class Scenes
     {
         var root = Make("MenuScene", null);
         root.SetActive(false);
-        var play = Make("PlayButton", root);
-        var bind = play.AddComponent<BindSystemComponent>();
+        var play = Make("PlayButton", root).AddComponent<Button>();
+        var bind = play.gameObject.AddComponent<BindSystemComponent>();
         bind.Id = "menuplay";
-        bind._components = new Component[] { play.AddComponent<Button>() };
-        Make("MainMenu", root).AddComponent<MainMenu>()._playBtn = play.GetComponent<Button>();
+        bind._components = new Component[] { play };
+        Make("MainMenu", root).AddComponent<MainMenu>()._playBtn = play;
         root.SetActive(true);
     }
 
@@ -117,9 +117,9 @@ public static class Scenes
         var terminal = Make("Terminal", level, 4, 0.5f);
         Box(terminal, 1, 1, 1);
         terminal.AddComponent<TerminalConnect>().Laser = Laser(level, "Laser", 8, 1, 0);
-        var comp = Make("Comp", level, -6, 0.5f, 8);
-        comp.AddComponent<Comp>().Laser = Laser(level, "Laser2", -8, 1, 8);
-        comp.GetComponent<Comp>().BoxCol = Box(comp, 1, 1, 1);
+        var comp = Make("Comp", level, -6, 0.5f, 8).AddComponent<Comp>();
+        comp.Laser = Laser(level, "Laser2", -8, 1, 8);
+        comp.BoxCol = Box(comp.gameObject, 1, 1, 1);
 
         var zone = Make("BlockZone", level, 0, 0.5f, -4);
         Box(zone, 2, 1, 2).isTrigger = true;

@@ -13,9 +13,10 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
+        public Vector3 center;
 
         internal abstract Vector3 HalfSize { get; }
-        internal abstract Vector3 Center { get; }
+        internal Vector3 Center => transform.position + center;
 
         internal bool Overlaps(Collider other)
         {
@@ -26,21 +27,17 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
 
         internal override Vector3 HalfSize => size * 0.5f;
-        internal override Vector3 Center => transform.position + center;
     }
 
     public class CapsuleCollider : Collider
     {
-        public Vector3 center;
         public float height = 2;
         public float radius = 0.5f;
 
         internal override Vector3 HalfSize => new Vector3(radius, Math.Max(height / 2, radius), radius);
-        internal override Vector3 Center => transform.position + center;
     }
 
     public class Rigidbody : Component

@@ -12,8 +12,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !ReferenceEquals(o, null);
         public override string ToString() => $"{name} ({GetType().FullName})";
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
 
         /// <summary>
         /// Clones the object with its children and components; fields that pointed inside the
