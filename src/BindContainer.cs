@@ -35,8 +35,8 @@ public class BindContainer : SingletonBehaviour<BindContainer>
                     {
                         _localNames.Add(objName);
                         string temp = component.ToString().Replace(name, "").Trim(new char[] { ' ', '(', ')' });
-                        temp = temp.Substring(component.ToString().LastIndexOf('.') + 1);
-                        temp = temp.Contains("(") ? temp.Substring(component.ToString().LastIndexOf('(') + 1) : temp;
+                        temp = temp.Substring(temp.LastIndexOf('.') + 1);
+                        temp = temp.Contains("(") ? temp.Substring(temp.LastIndexOf('(') + 1) : temp;
                         // The key is objName plus the component type text, the same form
                         // GetCache<T> rebuilds.
                         AddCache(objName, temp, go.gameObject);

@@ -24,6 +24,7 @@ public class Game : MonoBehaviour
     public CubeController Cube;
     public GameObject Block;
     public Button Play;
+    private bool _spawned;
 
     private void OnEnable()
     {
@@ -35,6 +36,7 @@ public class Game : MonoBehaviour
         // handler once.
         Buttons.onActiveButton = null;
         Buttons.onPressedButton = null;
+        Buttons.onReleasedButton = null;
         // Movement is bound to Players[0], the character Init makes active.
         Buttons.onActiveButton += Players[0].GetComponent<Movement>().MoveTo;
         Buttons.onPressedButton += Zacep;
@@ -47,6 +49,10 @@ public class Game : MonoBehaviour
         Buttons.onReleasedButton += CubeMoverStop;
         Players[0].GetComponent<Movement>().SetSpeedMove(0.1f);
         Players[0].GetComponent<Movement>().SetSpeedRotate(3f);
+        // The listener is added on the first OnEnable only, like the spawn in Init.
+        if (_spawned)
+            return;
+        _spawned = true;
         // An unassigned Play throws here and the exception is ignored. The lambda runs later on
         // click, outside this try.
         try
@@ -121,8 +127,8 @@ public class Game : MonoBehaviour
             return;
         
         var c = 0;
-        // Before detaching, stacked companions are placed at absolute y = slot + 2.01, so slot 0
-        // goes to 2.01 and slot 1 to 3.01.
+        // Before detaching, stacked companions are placed at slot + 2.01 above the carrier, so
+        // slot 0 goes 2.01 and slot 1 3.01 above it.
         for (int i = 0; i < 2; i++)
         {
             if (grop.PlayersStruct[i] != -1)
@@ -130,7 +136,7 @@ public class Game : MonoBehaviour
                 c++;
                 var player = Players[ActivePlayerId];
                 Players[grop.PlayersStruct[i]].transform.position =
-                    new Vector3(player.transform.position.x, (float) i + 2.01f, player.transform.position.z);
+                    new Vector3(player.transform.position.x, player.transform.position.y + (float) i + 2.01f, player.transform.position.z);
                 Players[grop.PlayersStruct[i]].transform.rotation = ActivePlayer.transform.rotation;
             }
         }
@@ -182,9 +188,9 @@ public class Game : MonoBehaviour
 
     private void Init()
     {
-        // Players entries are replaced by spawned instances. Players and Spawns need at least
-        // three entries.
-        for (int i = 0; i < 3; i++)
+        // Players entries are replaced by spawned instances on the first Init only. Players and
+        // Spawns need at least three entries.
+        for (int i = 0; i < 3 && !_spawned; i++)
         {
             var player = Instantiate(Players[i]);
             player.transform.SetParent(Level.transform);
@@ -203,8 +209,9 @@ public class Game : MonoBehaviour
             new GameObject().AddComponent<ButtonsHandler>();
         }
         Buttons = FindObjectOfType<ButtonsHandler>();
-        // Each Init starts with an empty stack.
-        grop = new Group();
+        // The first Init starts with an empty stack; a later one keeps the stacked companions.
+        if (!_spawned)
+            grop = new Group();
     }
     
     private void Update()

@@ -34,6 +34,12 @@ public class JobTests
         Assert.NotNull(Object.FindObjectOfType<Sources.Logic.ButtonsHandler>());
         Play("d 10");
         Assert.Equal(game.Players[0].transform.position.x, Camera.main.transform.position.x);
+        Play("a 10", "e");
+        var level = Find("Level1");
+        level.SetActive(false);
+        level.SetActive(true);
+        Assert.Equal(3, Engine.Objects.Count(o => o.name.EndsWith("(Clone)")));
+        Assert.Equal(1, game.grop.PlayersStruct[0]);
     }
 
     [Fact]
@@ -68,7 +74,7 @@ public class JobTests
         var companion = game.Players[1];
         Play("e", "q");
         Assert.True(game.grop.None);
-        Assert.Equal(2.01f, companion.transform.position.y, 1);
+        Assert.Equal(game.Players[0].transform.position.y + 2.01f, companion.transform.position.y, 3);
         Assert.False(companion.GetComponent<Unit>().Picked);
         Assert.True(companion.GetComponent<CapsuleCollider>().enabled);
         Assert.Equal(0, game.Players[0].GetComponent<Animator>().GetInteger("Bros"));

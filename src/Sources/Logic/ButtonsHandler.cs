@@ -75,12 +75,6 @@ namespace Sources.Logic
             {
                 onActiveButton?.Invoke(Buttons.Right);
             }
-            // GetKeyDown polled in FixedUpdate can be missed or repeated, since it is only true
-            // for one rendered frame.
-            if (Input.GetKeyDown(KeyCode.F))
-            {
-                onActiveButton?.Invoke(Buttons.Do);
-            }
         }
 
         /// <summary>
@@ -98,6 +92,7 @@ namespace Sources.Logic
             }
             if (Input.GetKeyDown(KeyCode.F))
             {
+                onActiveButton?.Invoke(Buttons.Do);
                 onPressedButton?.Invoke(Buttons.Do);
             }
             if (Input.GetKeyDown(KeyCode.D))
