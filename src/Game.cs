@@ -3,7 +3,6 @@ using System.Linq;
 using Sources.Logic;
 using UnityEngine;
 using UnityEngine.UI;
-using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Per-level controller. It spawns three characters, wires input and keeps picked-up companions
@@ -63,7 +62,7 @@ public class Game : MonoBehaviour
                     SingletonBehaviour<BindContainer>.instance.GetCache("Menu").SetActive(false);
                 });
         }
-        catch (Exception e)
+        catch (Exception)
         {
             
         }
@@ -136,13 +135,13 @@ public class Game : MonoBehaviour
                 c++;
                 var player = Players[ActivePlayerId];
                 Players[grop.PlayersStruct[i]].transform.position =
-                    new Vector3(player.transform.position.x, player.transform.position.y + (float) i + 2.01f, player.transform.position.z);
+                    new Vector3(player.transform.position.x, player.transform.position.y + i + 2.01f, player.transform.position.z);
                 Players[grop.PlayersStruct[i]].transform.rotation = ActivePlayer.transform.rotation;
             }
         }
         
         // c=1 gives height 1 and c=2 gives 3. Update recomputes the height every frame.
-        Players[ActivePlayerId].GetComponent<CapsuleCollider>().height = (float) (c * 2-1);
+        Players[ActivePlayerId].GetComponent<CapsuleCollider>().height = c * 2-1;
 
         // Removes the top slot. It returns -1 when the stack is empty.
         var player1 = grop.Otcep();

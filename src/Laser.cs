@@ -51,7 +51,7 @@ public class Laser : MonoBehaviour
         // Toggles between 0 and StartPower. Particles are shown only while the laser is on.
         Power = (Power == 0 ? StartPower : 0);
         
-        Perticle.SetActive(Power != 0 ? true : false);
+        Perticle.SetActive(Power != 0);
         Ps.Play();
     }
 }
