@@ -43,44 +43,36 @@ public class Movement : MonoBehaviour
         {
             case ButtonsHandler.Buttons.Up:
                 _dir = new Vector3(0f, 0f, 1f);
-                var _currentRotate = _myTransform.eulerAngles;
-                _targetRotate = new Vector3(_currentRotate.x, 0f, _currentRotate.z);
+                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 0f, _myTransform.eulerAngles.z);
                 break;
             case ButtonsHandler.Buttons.Down:
                 _dir = new Vector3(0f, 0f, -1f);
-                var _currentRotate2 = _myTransform.eulerAngles;
-                _targetRotate = new Vector3(_currentRotate2.x, 180f, _currentRotate2.z);
+                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 180f, _myTransform.eulerAngles.z);
                 break;
             case ButtonsHandler.Buttons.Right:
                 _dir = new Vector3(1f, 0f, 0f);
-                var _currentRotate3 = _myTransform.eulerAngles;
-                _targetRotate = new Vector3(_currentRotate3.x, 90f, _currentRotate3.z);
+                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 90f, _myTransform.eulerAngles.z);
                 break;
             case ButtonsHandler.Buttons.Left:
                 _dir = new Vector3(-1f, 0f, 0f);
-                var _currentRotate4 = _myTransform.eulerAngles;
-                _targetRotate = new Vector3(_currentRotate4.x, 270f, _currentRotate4.z);
+                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 270f, _myTransform.eulerAngles.z);
                 break;
             
             case ButtonsHandler.Buttons.UpRight:
                 _dir = new Vector3(1f, 0f, 1f);
-                var _currentRotate5 = _myTransform.eulerAngles;
-                _targetRotate = new Vector3(_currentRotate5.x, 45f, _currentRotate5.z);
+                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 45f, _myTransform.eulerAngles.z);
                 break;
             case ButtonsHandler.Buttons.UpLeft:
                 _dir = new Vector3(-1f, 0f, 1f);
-                var _currentRotate6 = _myTransform.eulerAngles;
-                _targetRotate = new Vector3(_currentRotate6.x, 315f, _currentRotate6.z);
+                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 315f, _myTransform.eulerAngles.z);
                 break;
             case ButtonsHandler.Buttons.DownRight:
                 _dir = new Vector3(1f, 0f, -1f);
-                var _currentRotate7 = _myTransform.eulerAngles;
-                _targetRotate = new Vector3(_currentRotate7.x, 135f, _currentRotate7.z);
+                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 135f, _myTransform.eulerAngles.z);
                 break;
             case ButtonsHandler.Buttons.DownLeft:
                 _dir = new Vector3(-1f, 0f, -1f);
-                var _currentRotate8 = _myTransform.eulerAngles;
-                _targetRotate = new Vector3(_currentRotate8.x, 225f, _currentRotate8.z);
+                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 225f, _myTransform.eulerAngles.z);
                 break;
             
             case ButtonsHandler.Buttons.Use:
@@ -101,12 +93,12 @@ public class Movement : MonoBehaviour
         // Diagonals like (1, 0, 1) have length about 1.41; normalising keeps diagonal steps the
         // same length as straight ones.
         _dir.Normalize();
-        var _currentPosition = _myTransform.position;
+        var currentPosition = _myTransform.position;
 
         // The step is not scaled by time, so distance per call equals _speedMove; calling it once
         // per fixed step keeps speed steady.
-        _rigidbody.MovePosition(_currentPosition + _dir * _speedMove);
+        _rigidbody.MovePosition(currentPosition + _dir * _speedMove);
         // Reports the position from before this step, not the one just requested.
-        OnPlayerMove?.Invoke(_currentPosition);
+        OnPlayerMove?.Invoke(currentPosition);
     }
 }

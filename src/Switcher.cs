@@ -22,13 +22,9 @@ public class Switcher : MonoBehaviour
     public void Switch()
     {
         Active = !Active;
-        var originalRotation = Krank.transform.eulerAngles.z;
-        var x = Krank.transform.eulerAngles.x;
-        var y = Krank.transform.eulerAngles.y;
-        var currentRotation = new Vector3(x, y, originalRotation);
         // Handle angle depends only on state: Y is -45 when active, 45 when inactive, Z fixed at
         // 90.
-        currentRotation = new Vector3(0, Active ? -45f : 45, 90);
+        var currentRotation = new Vector3(0, Active ? -45f : 45, 90);
         Krank.transform.localRotation = Quaternion.Euler(currentRotation);
         CheckKrank();
     }
