@@ -18,34 +18,34 @@ public class BindContainer : SingletonBehaviour<BindContainer>
         // FindObjectsOfTypeAll also returns inactive objects, so disabled bind sources are cached
         // too.
         var components = Resources.FindObjectsOfTypeAll<BindSystemComponent>();
-        foreach (var go in components)
+        foreach (var bindComponent in components)
         {
             string objName;
             // An Id that is null, empty or a single space falls back to the GameObject name.
-            if (!string.IsNullOrEmpty(go.Id) && go.Id != " ")
-                objName = go.Id;
+            if (!string.IsNullOrEmpty(bindComponent.Id) && bindComponent.Id != " ")
+                objName = bindComponent.Id;
             else
-                objName = go.name;
+                objName = bindComponent.name;
             
-            if (go.Bind)
+            if (bindComponent.Bind)
             {
-                foreach (var component in go._components)
+                foreach (var component in bindComponent._components)
                 {
                     if (component)
                     {
                         _localNames.Add(objName);
-                        string temp = component.ToString().Replace(name, "").Trim(new char[] { ' ', '(', ')' });
-                        temp = temp.Substring(temp.LastIndexOf('.') + 1);
-                        temp = temp.Contains("(") ? temp.Substring(temp.LastIndexOf('(') + 1) : temp;
+                        string typeName = component.ToString().Replace(name, "").Trim(new char[] { ' ', '(', ')' });
+                        typeName = typeName.Substring(typeName.LastIndexOf('.') + 1);
+                        typeName = typeName.Contains("(") ? typeName.Substring(typeName.LastIndexOf('(') + 1) : typeName;
                         // The key is objName plus the component type text, the same form
                         // GetCache<T> rebuilds.
-                        AddCache(objName, temp, go.gameObject);
+                        AddCache(objName, typeName, bindComponent.gameObject);
                     }
                 }
 
-                if (go._gameObject)
+                if (bindComponent._gameObject)
                 {
-                    AddCache(objName, go.gameObject);
+                    AddCache(objName, bindComponent.gameObject);
                 }
             }
         }

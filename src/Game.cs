@@ -40,7 +40,7 @@ public class Game : MonoBehaviour
         Buttons.onActiveButton += Players[0].GetComponent<Movement>().MoveTo;
         Buttons.onPressedButton += Zacep;
         Buttons.onPressedButton += Otcep;
-        Buttons.onPressedButton += SomeAction;
+        Buttons.onPressedButton += DoAction;
         
         // Do starts cube following on press and active; release stops it.
         Buttons.onPressedButton += CubeMover;
@@ -91,7 +91,7 @@ public class Game : MonoBehaviour
     /// Do button. The switcher works only with neither companion 1 nor 2 stacked, the laser needs
     /// companion 2, and companion 1 attacks a registered Block.
     /// </summary>
-    private void SomeAction(ButtonsHandler.Buttons obj)
+    private void DoAction(ButtonsHandler.Buttons obj)
     {
         if(obj != ButtonsHandler.Buttons.Do)
             return;
@@ -125,14 +125,14 @@ public class Game : MonoBehaviour
         if(obj != ButtonsHandler.Buttons.Break)
             return;
         
-        var c = 0;
+        var stacked = 0;
         // Before detaching, stacked companions are placed at slot + 2.01 above the carrier, so
         // slot 0 goes 2.01 and slot 1 3.01 above it.
         for (int i = 0; i < 2; i++)
         {
             if (grop.PlayersStruct[i] != -1)
             {
-                c++;
+                stacked++;
                 var player = Players[ActivePlayerId];
                 Players[grop.PlayersStruct[i]].transform.position =
                     new Vector3(player.transform.position.x, player.transform.position.y + i + 2.01f, player.transform.position.z);
@@ -140,15 +140,15 @@ public class Game : MonoBehaviour
             }
         }
         
-        // c=1 gives height 1 and c=2 gives 3. Update recomputes the height every frame.
-        Players[ActivePlayerId].GetComponent<CapsuleCollider>().height = c * 2-1;
+        // stacked=1 gives height 1 and stacked=2 gives 3. Update recomputes the height every frame.
+        Players[ActivePlayerId].GetComponent<CapsuleCollider>().height = stacked * 2-1;
 
         // Removes the top slot. It returns -1 when the stack is empty.
-        var player1 = grop.Otcep();
-        if (player1 != -1)
+        var droppedId = grop.Otcep();
+        if (droppedId != -1)
         {
-            Players[player1].GetComponent<Unit>().Picked = false;
-            Players[player1].GetComponent<CapsuleCollider>().enabled = true;
+            Players[droppedId].GetComponent<Unit>().Picked = false;
+            Players[droppedId].GetComponent<CapsuleCollider>().enabled = true;
         }
         // "Bros" is 0 with an empty stack and 1 otherwise.
         Players[ActivePlayerId].GetComponent<Unit>().Animator.SetInteger("Bros", grop.None ? 0 : 1);

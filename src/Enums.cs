@@ -9,7 +9,7 @@ public enum ComponentBinds
 /// <summary>
 /// Member names are lower case and used as they stand.
 /// </summary>
-enum type
+enum UnitType
 {
     walker,
     fighter
