@@ -13,7 +13,7 @@ public class Group
     /// </summary>
     public void Zacep(int id)
     {
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < PlayersStruct.Length; i++)
         {
             if (PlayersStruct[i] == -1)
             {
