@@ -39,40 +39,41 @@ public class Movement : MonoBehaviour
     /// </summary>
     public void MoveTo(ButtonsHandler.Buttons currentButton)
     {
+        var currentRotate = _myTransform.eulerAngles;
         switch (currentButton)
         {
             case ButtonsHandler.Buttons.Up:
                 _dir = new Vector3(0f, 0f, 1f);
-                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 0f, _myTransform.eulerAngles.z);
+                _targetRotate = new Vector3(currentRotate.x, 0f, currentRotate.z);
                 break;
             case ButtonsHandler.Buttons.Down:
                 _dir = new Vector3(0f, 0f, -1f);
-                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 180f, _myTransform.eulerAngles.z);
+                _targetRotate = new Vector3(currentRotate.x, 180f, currentRotate.z);
                 break;
             case ButtonsHandler.Buttons.Right:
                 _dir = new Vector3(1f, 0f, 0f);
-                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 90f, _myTransform.eulerAngles.z);
+                _targetRotate = new Vector3(currentRotate.x, 90f, currentRotate.z);
                 break;
             case ButtonsHandler.Buttons.Left:
                 _dir = new Vector3(-1f, 0f, 0f);
-                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 270f, _myTransform.eulerAngles.z);
+                _targetRotate = new Vector3(currentRotate.x, 270f, currentRotate.z);
                 break;
             
             case ButtonsHandler.Buttons.UpRight:
                 _dir = new Vector3(1f, 0f, 1f);
-                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 45f, _myTransform.eulerAngles.z);
+                _targetRotate = new Vector3(currentRotate.x, 45f, currentRotate.z);
                 break;
             case ButtonsHandler.Buttons.UpLeft:
                 _dir = new Vector3(-1f, 0f, 1f);
-                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 315f, _myTransform.eulerAngles.z);
+                _targetRotate = new Vector3(currentRotate.x, 315f, currentRotate.z);
                 break;
             case ButtonsHandler.Buttons.DownRight:
                 _dir = new Vector3(1f, 0f, -1f);
-                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 135f, _myTransform.eulerAngles.z);
+                _targetRotate = new Vector3(currentRotate.x, 135f, currentRotate.z);
                 break;
             case ButtonsHandler.Buttons.DownLeft:
                 _dir = new Vector3(-1f, 0f, -1f);
-                _targetRotate = new Vector3(_myTransform.eulerAngles.x, 225f, _myTransform.eulerAngles.z);
+                _targetRotate = new Vector3(currentRotate.x, 225f, currentRotate.z);
                 break;
             
             case ButtonsHandler.Buttons.Use:
